@@ -1,0 +1,40 @@
+using SalonWebsite.Models;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Web;
+using System.Web.Mvc;
+
+namespace SalonWebsite.Controllers
+{
+    public class AdminController : Controller
+    {
+        // GET: Admin
+        public ActionResult Index()
+        {
+            return RedirectToAction("AdminLogin", "Admin");
+        }
+        public ActionResult AdminLogin()
+        {
+            return View();
+        }
+        [HttpPost]
+        public ActionResult AdminValidate(string AEmail,string APassword)
+        {
+            if(AEmail == "admin@salon.example" && APassword == "123")
+            {
+                return RedirectToAction("AdminTableView", "Admin");
+            }
+            return RedirectToAction("AdminLogin", "Admin");
+        }
+        public ActionResult AdminTableView()
+        {
+            List<User> users = new List<User>();
+            using (Database1Entities1 db = new Database1Entities1())
+            {
+                users = db.Users.ToList();
+            }
+            return View(users);
+        }
+    }
+}

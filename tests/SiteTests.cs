@@ -1,3 +1,4 @@
+using System.Diagnostics;
 using Xunit;
 
 // Talks HTTP to the site that `./run test` serves, as a browser would.
@@ -9,6 +10,20 @@ public class SiteTests
         client.PostAsync(path, new FormUrlEncodedContent(fields.Chunk(2).Select(f => KeyValuePair.Create(f[0], f[1]))));
 
     async Task<string> Location(Task<HttpResponseMessage> response) => (await response).Headers.Location?.ToString();
+
+    async Task<string> SignUp()
+    {
+        var name = "u" + Guid.NewGuid().ToString("N");
+        Assert.Equal("/", await Location(Post("Account/SignUp1", "first", "Ann", "last", "Lee", "email", name + "@example.org", "username", name, "password", "pw" + name)));
+        return name;
+    }
+
+    static string Sql(string query, string name)
+    {
+        var start = new ProcessStartInfo("sqlite3", [Path.GetFullPath("../../../../src/App_Data/Database1.sqlite", AppContext.BaseDirectory), ".parameter set @name " + name, query]) { RedirectStandardOutput = true };
+        using var process = Process.Start(start);
+        return process.StandardOutput.ReadToEnd().Trim();
+    }
 
     [Fact]
     public async Task Pages_show_their_forms()
@@ -38,5 +53,49 @@ public class SiteTests
         Assert.Equal("/Admin/AdminTableView", await Location(Post("Admin/AdminValidate", "AEmail", "admin@salon.example", "APassword", "123")));
         Assert.Equal("/Admin/AdminLogin", await Location(Post("Admin/AdminValidate", "AEmail", "admin@salon.example", "APassword", "1234")));
         Assert.Equal("/Home/Index", await Location(client.GetAsync("Account/wrap")));
+    }
+
+    [Fact]
+    public async Task Signed_up_user_is_in_admin_table()
+    {
+        var name = await SignUp();
+        Assert.Contains($"<td>{name}</td>", await client.GetStringAsync("Admin/AdminTableView"));
+    }
+
+    [Fact]
+    public async Task Sign_in_needs_the_right_password_and_then_skips_login()
+    {
+        var name = await SignUp();
+        Assert.Equal("/", await Location(Post("Account/SignIn", "username", name, "password", "wrong")));
+        Assert.Contains("/Account/SignIn", await client.GetStringAsync("Account/Login"));
+        Assert.Equal("/Home/Index", await Location(Post("Account/SignIn", "username", name, "password", "pw" + name)));
+        Assert.Equal("/Home/Index", await Location(client.GetAsync("Account/Login")));
+    }
+
+    [Fact]
+    public async Task Validate_checks_the_pair()
+    {
+        var name = await SignUp();
+        Assert.Equal("/home/Index", await Location(Post("Account/Validate", "username", name, "password", "pw" + name)));
+        Assert.Equal("/", await Location(Post("Account/Validate", "username", name, "password", "wrong")));
+    }
+
+    [Fact]
+    public async Task User_checks_answer_json_to_post_only()
+    {
+        var name = await SignUp();
+        Assert.Equal($"[\"{name} pw{name}\"]", await (await Post("Account/Validatetheuser", "username", name)).Content.ReadAsStringAsync());
+        Assert.Equal(500, (int)(await client.GetAsync("Account/Validatetheuser?username=" + name)).StatusCode);
+        Assert.Contains($"\"{name} pw{name}\"", await (await Post("Account/Validatetheuser1")).Content.ReadAsStringAsync());
+    }
+
+    [Fact]
+    public async Task Booking_is_stored_under_the_user_id()
+    {
+        var name = await SignUp();
+        Assert.Equal("/Home/Index", await Location(Post("Account/Booking", "username", name, "contact", "555-0100", "time", "10:30")));
+        Assert.Equal("555-0100|10:30", Sql("select ContactNo, Time from Info join User on UId = Id where UserName = @name", name));
+        Assert.Equal(500, (int)(await Post("Account/Booking", "username", "nobody" + name, "contact", "1", "time", "2")).StatusCode);
+        Assert.Equal("", Sql("select * from Info where UId = 0", name));
     }
 }

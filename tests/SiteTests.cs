@@ -98,4 +98,14 @@ public class SiteTests
         Assert.Equal(500, (int)(await Post("Account/Booking", "username", "nobody" + name, "contact", "1", "time", "2")).StatusCode);
         Assert.Equal("", Sql("select * from Info where UId = 0", name));
     }
+
+    [Fact]
+    public async Task Contact_form_mails_the_message()
+    {
+        var text = "Hello " + Guid.NewGuid();
+        Assert.Equal("/", await Location(Post("Account/SendMail", "EName", "Bob", "EEmail", "bob@example.org", "EPhone", "555", "Emessage", text)));
+        var log = File.ReadAllText(Path.GetFullPath("../../../../logs/mail.log", AppContext.BaseDirectory));
+        var mail = log[log.LastIndexOf("MESSAGE FOLLOWS")..];
+        Assert.All(["Subject: Message via My Site from Bob", "From: bob@example.org", "To: me@domain.com", "Cc: copy@domain.com", text], part => Assert.Contains(part, mail));
+    }
 }

@@ -73,6 +73,15 @@ public class SiteTests
     }
 
     [Fact]
+    public async Task Logout_shows_the_login_form_again()
+    {
+        var name = await SignUp();
+        await Post("Account/SignIn", "username", name, "password", "pw" + name);
+        Assert.Equal("/", await Location(client.GetAsync("Account/Logout")));
+        Assert.Contains("/Account/SignIn", await client.GetStringAsync("Account/Login"));
+    }
+
+    [Fact]
     public async Task Validate_checks_the_pair()
     {
         var name = await SignUp();

@@ -29,7 +29,7 @@ namespace SalonWebsite.Controllers
         }
         public ActionResult Logout()
         {
-
+            Session["UserName"] = null;
             return RedirectToAction("Login", "Account");
         }
         public ActionResult Login()

@@ -18,6 +18,8 @@ public class SiteTests
         return name;
     }
 
+    Task<HttpResponseMessage> AdminSignIn() => Post("Admin/AdminValidate", "AEmail", "admin@salon.example", "APassword", "123");
+
     static string Sql(string query, string name)
     {
         var start = new ProcessStartInfo("sqlite3", [Path.GetFullPath("../../../../src/App_Data/Database1.sqlite", AppContext.BaseDirectory), ".parameter set @name " + name, query]) { RedirectStandardOutput = true };
@@ -50,8 +52,9 @@ public class SiteTests
     public async Task Admin_and_wrap_redirect()
     {
         Assert.Equal("/Admin/AdminLogin", await Location(client.GetAsync("Admin")));
-        Assert.Equal("/Admin/AdminTableView", await Location(Post("Admin/AdminValidate", "AEmail", "admin@salon.example", "APassword", "123")));
         Assert.Equal("/Admin/AdminLogin", await Location(Post("Admin/AdminValidate", "AEmail", "admin@salon.example", "APassword", "1234")));
+        Assert.Equal("/Admin/AdminLogin", await Location(client.GetAsync("Admin/AdminTableView")));
+        Assert.Equal("/Admin/AdminTableView", await Location(AdminSignIn()));
         Assert.Equal("/Home/Index", await Location(client.GetAsync("Account/wrap")));
     }
 
@@ -59,6 +62,7 @@ public class SiteTests
     public async Task Signed_up_user_is_in_admin_table()
     {
         var name = await SignUp();
+        await AdminSignIn();
         Assert.Contains($"<td>{name}</td>", await client.GetStringAsync("Admin/AdminTableView"));
     }
 
@@ -93,6 +97,9 @@ public class SiteTests
     public async Task User_checks_answer_json_to_post_only()
     {
         var name = await SignUp();
+        Assert.Equal(401, (int)(await Post("Account/Validatetheuser", "username", name)).StatusCode);
+        Assert.Equal(401, (int)(await Post("Account/Validatetheuser1")).StatusCode);
+        await AdminSignIn();
         Assert.Equal($"[\"{name} pw{name}\"]", await (await Post("Account/Validatetheuser", "username", name)).Content.ReadAsStringAsync());
         Assert.Equal(500, (int)(await client.GetAsync("Account/Validatetheuser?username=" + name)).StatusCode);
         Assert.Contains($"\"{name} pw{name}\"", await (await Post("Account/Validatetheuser1")).Content.ReadAsStringAsync());

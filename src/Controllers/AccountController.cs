@@ -100,6 +100,10 @@ namespace SalonWebsite.Controllers
         }
         public JsonResult Validatetheuser(string username)
         {
+            if (Session["Admin"] == null)
+            {
+                throw new HttpException(401, "Unauthorized");
+            }
             UserAccount ober = new UserAccount();
             List<User> carr = ober.FindUser(new User() { UserName = username });
             if(carr.Count !=0)
@@ -119,6 +123,10 @@ namespace SalonWebsite.Controllers
         }
         public JsonResult Validatetheuser1()
         {
+            if (Session["Admin"] == null)
+            {
+                throw new HttpException(401, "Unauthorized");
+            }
             UserAccount ober = new UserAccount();
             List<User> carr = ober.FindUser1();
             string[] val = new string[carr.Count];

@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Web;
+using System.Web.Configuration;
 using System.Web.Mvc;
 
 namespace SalonWebsite.Controllers
@@ -21,14 +22,19 @@ namespace SalonWebsite.Controllers
         [HttpPost]
         public ActionResult AdminValidate(string AEmail,string APassword)
         {
-            if(AEmail == "admin@salon.example" && APassword == "123")
+            if(AEmail == WebConfigurationManager.AppSettings["AdminEmail"] && APassword == WebConfigurationManager.AppSettings["AdminPassword"])
             {
+                Session["Admin"] = "1";
                 return RedirectToAction("AdminTableView", "Admin");
             }
             return RedirectToAction("AdminLogin", "Admin");
         }
         public ActionResult AdminTableView()
         {
+            if (Session["Admin"] == null)
+            {
+                return RedirectToAction("AdminLogin", "Admin");
+            }
             List<User> users = new List<User>();
             using (Database1Entities1 db = new Database1Entities1())
             {

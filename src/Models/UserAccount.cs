@@ -43,7 +43,7 @@ namespace SalonWebsite.Models
         public void DeleteUser(User u)
         {
             Database1Entities1 n = new Database1Entities1();
-            n.Users.Remove(u);
+            n.Users.Remove(n.Users.Find(u.Id));
             n.SaveChanges();
         }
         public bool UserValidate(string name,string password)

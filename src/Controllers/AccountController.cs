@@ -63,7 +63,6 @@ namespace SalonWebsite.Controllers
             if( check ==  true)
             {
                 ViewBag.uname = username;
-                string uname = ViewBag.uname;
                 Session["UserName"] = "1";
                 return RedirectToAction("Index", "Home");
             }
@@ -104,19 +103,19 @@ namespace SalonWebsite.Controllers
             {
                 throw new HttpException(401, "Unauthorized");
             }
-            UserAccount ober = new UserAccount();
-            List<User> carr = ober.FindUser(new User() { UserName = username });
-            if(carr.Count !=0)
+            UserAccount ac = new UserAccount();
+            List<User> users = ac.FindUser(new User() { UserName = username });
+            if(users.Count !=0)
             {
                 ViewBag.uname = username;
 
 
             }
-            string[] val = new string[carr.Count];
+            string[] val = new string[users.Count];
             int i = 0;
-            foreach (User id in carr)
+            foreach (User user in users)
             {
-                val[i] = id.UserName + " " + id.Password;
+                val[i] = user.UserName + " " + user.Password;
                 i += 1;
             }
             return Json(val, JsonRequestBehavior.DenyGet);
@@ -127,13 +126,13 @@ namespace SalonWebsite.Controllers
             {
                 throw new HttpException(401, "Unauthorized");
             }
-            UserAccount ober = new UserAccount();
-            List<User> carr = ober.FindUser1();
-            string[] val = new string[carr.Count];
+            UserAccount ac = new UserAccount();
+            List<User> users = ac.FindAllUsers();
+            string[] val = new string[users.Count];
             int i = 0;
-            foreach (User id in carr)
+            foreach (User user in users)
             {
-                val[i] = id.UserName + " " + id.Password;
+                val[i] = user.UserName + " " + user.Password;
                 i += 1;
             }
             return Json(val, JsonRequestBehavior.DenyGet);

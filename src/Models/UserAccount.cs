@@ -20,19 +20,18 @@ namespace SalonWebsite.Models
         }
         public void AddInfo(string name,string contact,string time)
         {
-            Database1Entities1 n = new Database1Entities1();
+            Database1Entities1 db = new Database1Entities1();
             Info info = new Info();
             info.ContactNo = contact;
-            info.UId = FindUser(name);
+            info.UId = FindUserId(name);
             info.Time = time;
-            n.Infoes.Add(info);
-            n.SaveChanges();
+            db.Infoes.Add(info);
+            db.SaveChanges();
         }
-        public int FindUser(string username)
+        public int FindUserId(string username)
         {
-            Database1Entities1 n = new Database1Entities1();
-            var q = from x in n.Users where x.UserName == username select x;
-            User u1 = new User();
+            Database1Entities1 db = new Database1Entities1();
+            var q = from x in db.Users where x.UserName == username select x;
             int i=0;
             foreach (var item in q)
             {
@@ -42,14 +41,14 @@ namespace SalonWebsite.Models
         }
         public void DeleteUser(User u)
         {
-            Database1Entities1 n = new Database1Entities1();
-            n.Users.Remove(n.Users.Find(u.Id));
-            n.SaveChanges();
+            Database1Entities1 db = new Database1Entities1();
+            db.Users.Remove(db.Users.Find(u.Id));
+            db.SaveChanges();
         }
         public bool UserValidate(string name,string password)
         {
-            Database1Entities1 n = new Database1Entities1();
-            var query = from x in n.Users where ( (x.UserName == name ) && (x.Password == password) ) select x;
+            Database1Entities1 db = new Database1Entities1();
+            var query = from x in db.Users where ( (x.UserName == name ) && (x.Password == password) ) select x;
             foreach (var item in query)
             {
                 return true;
@@ -58,21 +57,20 @@ namespace SalonWebsite.Models
         }
         public List<User> FindUser(string username,string password)
         {
-            Database1Entities1 n = new Database1Entities1();
-            var q = from x in n.Users where x.UserName == username && x.Password == password select x;
+            Database1Entities1 db = new Database1Entities1();
+            var q = from x in db.Users where x.UserName == username && x.Password == password select x;
             List<User> l = new List<User>();
-            User u1 = new User();
             foreach (var item in q)
             {
                 l.Add(item);
             }
             return l;
         }
-        public List<User> FindUser1()
+        public List<User> FindAllUsers()
         {
             List<User> l = new List<User>();
-            Database1Entities1 n = new Database1Entities1();
-            var q = from x in n.Users select x;
+            Database1Entities1 db = new Database1Entities1();
+            var q = from x in db.Users select x;
             foreach (var item in q)
             {
                 l.Add(item);
@@ -83,8 +81,8 @@ namespace SalonWebsite.Models
         public List<User> FindUser (User u)
         {
             List<User> l = new List<User>();
-            Database1Entities1 n = new Database1Entities1();
-            var q = from x in n.Users where x.UserName == u.UserName select x;
+            Database1Entities1 db = new Database1Entities1();
+            var q = from x in db.Users where x.UserName == u.UserName select x;
             foreach ( var item in q)
             {
                 l.Add(item);
